@@ -83,6 +83,9 @@ namespace Byd.Connection
             }
         }
 
+        /// <summary>
+        /// 关闭连接
+        /// </summary>
         public void Dispose()
         {
             this.command.Connection.Dispose();
