@@ -28,11 +28,11 @@ namespace RunQuery
                 {
                     int totalAffectedRow = 0;
 
-                    DataAccess PhotoAccess = DataAccessHelper.GetCurrentDataAccess(args[1], args[2]);
+                    DataAccess dataAccess = DataAccessHelper.GetCurrentDataAccess(args[1], args[2]);
                     for (int i = 3; i < args.Length; i++)
                     {
                         DataTable result = new DataTable();
-                        using (PreparedQuery comm = PhotoAccess.CreatePreparedQuery(args[i]))
+                        using (PreparedQuery comm = dataAccess.CreatePreparedQuery(args[i]))
                         {
                             totalAffectedRow = comm.Fill(result);
                             lbuffer.Append(PrintData(result));
