@@ -68,7 +68,7 @@ namespace RunQuery
             }
             buffer.Append("\n");
             newLine = string.Empty;
-            foreach (DataRow ihRow in argData.Rows)
+            foreach (DataRow row in argData.Rows)
             {
                 foreach (DataColumn item in argData.Columns)
                 {
@@ -76,7 +76,7 @@ namespace RunQuery
                     {
                         buffer.Append("\t");
                     }
-                    buffer.Append(DBHelper.GetString(ihRow[item.ColumnName]));
+                    buffer.Append(DBHelper.GetString(row[item.ColumnName]));
                 }
                 buffer.Append("\n");
             }
