@@ -26,15 +26,13 @@ namespace RunQuery
                 StringBuilder lbuffer = new StringBuilder();
                 try
                 {
-                    int totalAffectedRow = 0;
-
                     DataAccess dataAccess = DataAccessHelper.GetCurrentDataAccess(args[1], args[2]);
                     for (int i = 3; i < args.Length; i++)
                     {
                         DataTable result = new DataTable();
                         using (PreparedQuery comm = dataAccess.CreatePreparedQuery(args[i]))
                         {
-                            totalAffectedRow = comm.Fill(result);
+                            comm.Fill(result);
                             lbuffer.Append(PrintData(result));
                             lbuffer.Append("\n");
                         }
@@ -56,7 +54,6 @@ namespace RunQuery
 
         static string PrintData(DataTable argData)
         {
-            string newLine = string.Empty;
             StringBuilder buffer = new StringBuilder();
             foreach (DataColumn item in argData.Columns)
             {
@@ -67,7 +64,6 @@ namespace RunQuery
                 buffer.Append(item.ColumnName);
             }
             buffer.Append("\n");
-            newLine = string.Empty;
             foreach (DataRow row in argData.Rows)
             {
                 foreach (DataColumn item in argData.Columns)
